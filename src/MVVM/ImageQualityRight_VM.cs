@@ -23,9 +23,6 @@ namespace ImageQualityEngine.MVVM
     using LiveCharts;
     using LiveCharts.Configurations;
     using Nova.Base.SplashToWPF;
-    using Nova.Codec.KeyCodec.DataFileKeyCodec;
-    using Nova.DMLayer.Object;
-    using Nova.SampleFrameWork.Utilities;
     using Singleton;
     using SI.ControllerMode.Equipment;
     using SI.ControllerNetworkLayer;
@@ -247,9 +244,10 @@ namespace ImageQualityEngine.MVVM
 
                     }
                     // The entry is moved under the caller's model object, so later lookups by that
-                    // object hit. The new key is added before the old one is removed.
-                    CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality[temp] = kvTemp.Value;
+                    // object hit. The old key is removed before the new one is added, so an entry
+                    // that is already under temp stays.
                     CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality.Remove(kvTemp.Key);
+                    CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality[temp] = kvTemp.Value;
                 }
                 // This repeats the lookup so that it also finds the entry just moved under temp.
                 var value = CommonConstValue.Instance.ReceiverCardInstance.ChipListImageQuality.FirstOrDefault(x => (CollectModel)x.Key != null && ((CollectModel)x.Key).ModeName == temp.ModeName && ((CollectModel)x.Key).CollectHz == temp.CollectHz).Value as ImageEngineCollectInfo;
