@@ -1205,7 +1205,7 @@ namespace ImageQualityEngine.MVVM
             // The selected gamut is assumed to be a custom one with a ColorGamut value. Key 0 has
             // no value, and the casts below need one.
             KeyAndValue value = SelectColourGamut;
-            ((AddCustomColourGamut_VM)addCustomColourGamut.DataContext).ColorDisName = value.DispalyName;
+            ((AddCustomColourGamut_VM)addCustomColourGamut.DataContext).ColorDisName = ((ColorGamut)value.Value).Name;
             ((AddCustomColourGamut_VM)addCustomColourGamut.DataContext).isEdit = true;
             ((AddCustomColourGamut_VM)addCustomColourGamut.DataContext).ColorGamutGridSource = new List<ColorGamutGrid>() {
                 new ColorGamutGrid() {
