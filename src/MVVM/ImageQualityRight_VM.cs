@@ -138,10 +138,11 @@ namespace ImageQualityEngine.MVVM
 
         private void UpdateSwitchLanguage()
         {
-            // This assumes a key-0 entry exists. Its name is re-localised, and the grids are
+            // The key-0 entry's name is re-localised when the list holds one, and the grids are
             // rebuilt when a target gamut is present.
-            KeyAndValue keyAndValue = ColourGamut_ItemSource.FirstOrDefault(x => x.Key == 0);
-            keyAndValue.DispalyName = LangStrResource.ModeBase.GetLangStrEx("原始色域", "img_OriginGamut");
+            KeyAndValue keyAndValue = ColourGamut_ItemSource?.FirstOrDefault(x => x.Key == 0);
+            if (keyAndValue != null)
+                keyAndValue.DispalyName = LangStrResource.ModeBase.GetLangStrEx("原始色域", "img_OriginGamut");
             if (LedColorGamutInfo != null&& LedColorGamutInfo.TargetColorGamnut!=null)
             {
                 InitLEDColorGamut();
@@ -2013,6 +2014,10 @@ namespace ImageQualityEngine.MVVM
                         {
                             if (item.Key > 0)
                             {
+                                // Values restored from JSON come back untyped and are converted to
+                                // ColorGamut before the casts below.
+                                if (item.Value != null && item.Value.GetType() != typeof(ColorGamut))
+                                    item.Value = JsonHelper.FromJson<ColorGamut>(item.Value.ToString());
                                 Console.WriteLine($"item.key {item.Key} item.Value {item.Value} lEDColorGamutInfo.LEDColorGamnut {lEDColorGamutInfo.LEDColorGamnut}");
                                 var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                                 {
@@ -2630,7 +2635,9 @@ namespace ImageQualityEngine.MVVM
             }
             //备份读取控制器当前的伽玛表格数据
             var ScanBoardCapablidata = ImageQualityCommon.Instance.ImageQualityCommand.ReadScanBoardCapabilityParamData(NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0]);
-            if(ScanBoardCapablidata==null|| !ScanBoardCapablidata.Item1)
+            // A block shorter than 474 bytes lacks bytes 93, 94 and 473, read below, and counts as a
+            // failed read.
+            if(ScanBoardCapablidata==null|| !ScanBoardCapablidata.Item1 || (ScanBoardCapablidata.Item2?.Length ?? 0) < 474)
             {
                 return;
             }
@@ -2705,7 +2712,7 @@ namespace ImageQualityEngine.MVVM
                 ImageQualityCommon.Instance.ImageQualityCommand.SetGrayDepth((byte)(_backUpData[473] & 0x7F));
             }
             // The XBit switch is sent last, after the depth and table. If the capability read
-            // fails, the method returns first and nothing is sent.
+            // fails or its block is too short, the method returns first and nothing is sent.
             ImageQualityCommon.Instance.ImageQualityCommand.SetScannerXBitEN(isXbitEnable);
         }
         /// <summary>
