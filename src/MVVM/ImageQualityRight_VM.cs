@@ -128,8 +128,8 @@ namespace ImageQualityEngine.MVVM
             #region 语言切换
             // Removing before adding keeps a single subscription, even when several instances are
             // created.
-            ConstValue.SwitchLanguage -= new Action(UpdateSwitchLanguage);
-            ConstValue.SwitchLanguage += new Action(UpdateSwitchLanguage);
+            ConstValue.SwitchLanguage -= UpdateSwitchLanguage;
+            ConstValue.SwitchLanguage += UpdateSwitchLanguage;
             #endregion
         }
         #endregion
@@ -159,10 +159,9 @@ namespace ImageQualityEngine.MVVM
             {
                 for (int i = 0; i < ColorGamutGridSource_Manual.Count; i++)
                 {
-                    ColorGamutGrid colorGamutGrid = new ColorGamutGrid();
                     // The existing row is reused and renamed by its position (0 red, 1 green, 2
                     // blue, 3 white), not copied.
-                    colorGamutGrid = ColorGamutGridSource_Manual[i];
+                    ColorGamutGrid colorGamutGrid = ColorGamutGridSource_Manual[i];
                     switch (i)
                     {
                         case 0:
@@ -667,7 +666,7 @@ namespace ImageQualityEngine.MVVM
         /// <returns></returns>
         protected ObservableCollection<KeyAndValue> InitGolorGamutItemSource()
         {
-            ObservableCollection<KeyAndValue> golorGamutItemSource = new ObservableCollection<KeyAndValue>()
+            return new ObservableCollection<KeyAndValue>()
             {
                 new KeyAndValue { Key = 0,DispalyName = LangStrResource.ModeBase.GetLangStrEx("原始色域","img_OriginGamut")},
                 new KeyAndValue { Key = 1,Value =new ColorGamut { RedPoint = new OneColorPoint { Lum = 692.57184699356, X = 0.64, Y = 0.33 }
@@ -698,7 +697,6 @@ namespace ImageQualityEngine.MVVM
                     ,GreenPoint = new OneColorPoint { Lum = 1900, X = 0.3, Y = 0.6 }
                     ,BluePoint = new OneColorPoint { Lum = 320, X = 0.15, Y = 0.06 },WhitePoint=new OneColorPoint { Lum = 3120, X = 0.3127, Y = 0.329 }, Name = "sRGB"} , DispalyName = "sRGB(0.00%)" },
             };
-            return golorGamutItemSource;
         }
         #endregion
         #region 灰度曲线显示
@@ -2022,7 +2020,7 @@ namespace ImageQualityEngine.MVVM
                                 var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                                 {
                                     LEDColorGamnut = lEDColorGamutInfo.LEDColorGamnut,
-                                    TargetColorGamnut = (ColorGamut)(item.Value)
+                                    TargetColorGamnut = (ColorGamut)item.Value
                                 });
                                 if (dicCoverge != null)
                                 {
@@ -2183,12 +2181,12 @@ namespace ImageQualityEngine.MVVM
         /// <summary>
         /// 白点坐标
         /// </summary>
-        private System.Windows.Point whiteDotCoordinatePoint;
+        private Point whiteDotCoordinatePoint;
 
         /// <summary>
         /// 白点坐标
         /// </summary>
-        public System.Windows.Point WhiteDotCoordinatePoint
+        public Point WhiteDotCoordinatePoint
         {
             get { return whiteDotCoordinatePoint; }
             set
@@ -2586,7 +2584,7 @@ namespace ImageQualityEngine.MVVM
         {
             // The send happens only for user changes outside editing and when the view is
             // selected. Otherwise just the field is set.
-            if (SendCommand && !Common.Params.ConstValue.Instance.IsEditing && IsSelect)
+            if (SendCommand && !ConstValue.Instance.IsEditing && IsSelect)
             {
                 try
                 {
@@ -2606,7 +2604,7 @@ namespace ImageQualityEngine.MVVM
         /// <param name="data"></param>
         public void SendGrayscale(bool data)
         {
-            if (SendCommand && !Common.Params.ConstValue.Instance.IsEditing && IsSelect)
+            if (SendCommand && !ConstValue.Instance.IsEditing && IsSelect)
             {
                 try
                 {
@@ -2692,7 +2690,7 @@ namespace ImageQualityEngine.MVVM
                     ImageQualityCommon.Instance.ImageQualityCommand.SetGrayDepth((byte)18);
                     // The same pair of buffers is sent for all three colours. Gray depth is set to
                     // 18 before the table is written.
-                    ImageQualityCommon.Instance.ImageQualityCommand.Set18BitGammaTable(new System.Tuple<byte[], byte[], byte[], byte[], byte[], byte[]>(buffer17To16,
+                    ImageQualityCommon.Instance.ImageQualityCommand.Set18BitGammaTable(new Tuple<byte[], byte[], byte[], byte[], byte[], byte[]>(buffer17To16,
                         buffer17To16, buffer17To16, buffer18HTo16H, buffer18HTo16H, buffer18HTo16H));
                 }
                 else
@@ -2721,7 +2719,7 @@ namespace ImageQualityEngine.MVVM
         /// <param name="data"></param>
         private void SendDyEngine(bool data)
         {
-            if (SendCommand && !Common.Params.ConstValue.Instance.IsEditing)
+            if (SendCommand && !ConstValue.Instance.IsEditing)
             {
                 // For a UServer target, one call carries both the switch and the strength.
                 // Otherwise the ABL, ITMO and EDE switches are set one by one.
@@ -2735,7 +2733,7 @@ namespace ImageQualityEngine.MVVM
                     {
                         // The ABL coefficient is the max-to-peak ratio scaled to 255. For example,
                         // 750 / 1500 gives 127.
-                        ImageQualityCommon.Instance.ImageQualityCommand.SetABLCoef((int)((double)Max_Brightness / PeakBrightness * 255), 255);
+                        ImageQualityCommon.Instance.ImageQualityCommand.SetABLCoef((int)(Max_Brightness / PeakBrightness * 255), 255);
                         ImageQualityCommon.Instance.ImageQualityCommand.SetABLSwitch(true);
                         ImageQualityCommon.Instance.ImageQualityCommand.SetItmoSwitch(true);
                         ImageQualityCommon.Instance.ImageQualityCommand.SetEdeSwitch(true);
@@ -2757,7 +2755,7 @@ namespace ImageQualityEngine.MVVM
         /// <param name="data"></param>
         public void SendGain(int data)
         {
-            if (SendCommand && !Common.Params.ConstValue.Instance.IsEditing)
+            if (SendCommand && !ConstValue.Instance.IsEditing)
             {
                 if (NormalSingleton<SelectedEquipmentManager>.Instance.IsUServer)
                 {
