@@ -50,15 +50,15 @@ namespace ImageQualityEngine.MVVM
                 var colorGamut = value?.Value as ColorGamut;
                 if (colorGamut != null && LedColorGamutInfo != null)
                 {
-                    var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
+                    var coverage = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                     {
                         LEDColorGamnut = LedColorGamutInfo.LEDColorGamnut,
                         TargetColorGamnut = colorGamut
                     });
-                    if (dicCoverge != null)
+                    if (coverage != null)
                     {
-                        ColorUtilizationRate = (dicCoverge.Item1 * 100).ToString("N2") + " %";
-                        ColorCoverage = (dicCoverge.Item2 * 100).ToString("N2") + " %";
+                        ColorUtilizationRate = (coverage.Item1 * 100).ToString("N2") + " %";
+                        ColorCoverage = (coverage.Item2 * 100).ToString("N2") + " %";
                     }
                 }
                 RaisePropertyChanged("SelectColourGamut");

@@ -69,7 +69,7 @@ namespace ImageQualityEngine.MVVM
 
         private double y = 0.329;
 
-        private bool _isReturnReault = false;
+        private bool _isReturnResult = false;
 
         private LEDColorGamutInfo lEDColorGamutInfo = null;
 
@@ -231,9 +231,9 @@ namespace ImageQualityEngine.MVVM
                     // measured red point. Otherwise the flag is cleared.
                     if (temp.isComplete.HasValue && temp.isComplete.Value)
                     {
-                        var value3 = kvTemp.Value as ImageEngineCollectInfo;
+                        var savedInfo = kvTemp.Value as ImageEngineCollectInfo;
                         //伽马表或者色彩评估数据有一项缺失 验证不通过
-                        if (value3.FineGrayInfo != null && value3.FineGrayInfo.BGrayCoeffs != null && value3.FineGrayInfo.BGrayCoeffs.Count() > 0 && value3.ColorGamutInfo!=null && value3.ColorGamutInfo.LEDColorGamnut != null && value3.ColorGamutInfo.LEDColorGamnut.RedPoint != null)
+                        if (savedInfo.FineGrayInfo != null && savedInfo.FineGrayInfo.BGrayCoeffs != null && savedInfo.FineGrayInfo.BGrayCoeffs.Count() > 0 && savedInfo.ColorGamutInfo!=null && savedInfo.ColorGamutInfo.LEDColorGamnut != null && savedInfo.ColorGamutInfo.LEDColorGamnut.RedPoint != null)
                         {
                             temp.IsComplete = true;
                         }
@@ -369,14 +369,14 @@ namespace ImageQualityEngine.MVVM
                         // The coverage of each preset against the measured gamut is appended to
                         // its name as a percentage. For example, 0.9123 shows as
                         // "Rec.709(91.23%)".
-                        var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
+                        var coverage = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                         {
                             LEDColorGamnut = lEDColorGamutInfo.LEDColorGamnut,
                             TargetColorGamnut = (ColorGamut)item.Value
                         });
-                        if (dicCoverge != null)
+                        if (coverage != null)
                         {
-                            item.DispalyName = ((ColorGamut)item.Value).Name + "(" + (dicCoverge.Item2 * 100).ToString("N2") + "%)";
+                            item.DispalyName = ((ColorGamut)item.Value).Name + "(" + (coverage.Item2 * 100).ToString("N2") + "%)";
 
                         }
                     }
@@ -729,11 +729,11 @@ namespace ImageQualityEngine.MVVM
         /// <summary>
         /// 设置红线数据
         /// </summary>
-        /// <param name="meauureModel"></param>
-        public void SetPhaseValue(GrayLineDataModel meauureModel)
+        /// <param name="grayLineDataModel"></param>
+        public void SetPhaseValue(GrayLineDataModel grayLineDataModel)
         {
             // The value is broadcast through the default messenger for any registered receiver.
-            Messenger.Default.Send(meauureModel);
+            Messenger.Default.Send(grayLineDataModel);
         }
         #endregion
         #region 屏体亮度
@@ -1267,14 +1267,14 @@ namespace ImageQualityEngine.MVVM
                     // moves to the end of the list.
                     KeyValue.Key = value.Key;
                     ColourGamut_ItemSource.Remove(value);
-                    var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
+                    var coverage = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                     {
                         LEDColorGamnut = lEDColorGamutInfo.LEDColorGamnut,
                         TargetColorGamnut = (ColorGamut)KeyValue.Value
                     });
-                    if (dicCoverge != null)
+                    if (coverage != null)
                     {
-                        KeyValue.DispalyName = ((ColorGamut)KeyValue.Value).Name + "(" + (dicCoverge.Item2 * 100).ToString("N2") + "%)";
+                        KeyValue.DispalyName = ((ColorGamut)KeyValue.Value).Name + "(" + (coverage.Item2 * 100).ToString("N2") + "%)";
                     }
                     ColourGamut_ItemSource.Add(KeyValue);
                 }
@@ -1404,14 +1404,14 @@ namespace ImageQualityEngine.MVVM
                         }
                         else
                         {
-                            var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
+                            var coverage = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                             {
                                 LEDColorGamnut = lEDColorGamutInfo.LEDColorGamnut,
                                 TargetColorGamnut = (ColorGamut)KeyValue.Value
                             });
-                            if (dicCoverge != null)
+                            if (coverage != null)
                             {
-                                KeyValue.DispalyName = ((ColorGamut)KeyValue.Value).Name + "(" + (dicCoverge.Item2 * 100).ToString("N2") + "%)";
+                                KeyValue.DispalyName = ((ColorGamut)KeyValue.Value).Name + "(" + (coverage.Item2 * 100).ToString("N2") + "%)";
                             }
                             ColourGamut_ItemSource.Add(KeyValue);
                         }
@@ -1777,9 +1777,9 @@ namespace ImageQualityEngine.MVVM
                     // A selection made by ReturnResurt sets this flag. It skips one round of
                     // sending to the hardware but still refreshes coverage and chart points below.
                     // The flag is cleared here so the next user selection sends again.
-                    if (_isReturnReault)
+                    if (_isReturnResult)
                     {
-                        _isReturnReault = false;
+                        _isReturnResult = false;
                         //不写return 可能导致值回调后又不对
                     }
                     else
@@ -1805,8 +1805,8 @@ namespace ImageQualityEngine.MVVM
                                     {
 
                                         //根据色域大小和目标色域会随色温变化的值
-                                        var temp = ColorManagerCoefConvert.GetICCMatrixCoef(LedColorGamutInfo);
-                                        if (temp == null || temp.Item1 == null)
+                                        var matrixCoef = ColorManagerCoefConvert.GetICCMatrixCoef(LedColorGamutInfo);
+                                        if (matrixCoef == null || matrixCoef.Item1 == null)
                                             return;
                                         // Key 0 (the original gamut) uploads the switch off with
                                         // nine zero coefficients. Any other key uploads the
@@ -1833,7 +1833,7 @@ namespace ImageQualityEngine.MVVM
                                         else
                                         {
 
-                                            if ((int)ImageQualityCommon.Instance.ImageQualityCommand.UpLoadColorAdjustCoefficient(true, temp.Item1) != 0)
+                                            if ((int)ImageQualityCommon.Instance.ImageQualityCommand.UpLoadColorAdjustCoefficient(true, matrixCoef.Item1) != 0)
                                             {
                                                 LogHelper.WriteLog(new MsgInfo()
                                                 {
@@ -1857,10 +1857,10 @@ namespace ImageQualityEngine.MVVM
                                         // The colour temperature shown is derived from the target
                                         // white point. It is kept only when the first tuple item
                                         // is not negative.
-                                        var dicCoverge = ColorManagerCoefConvert.GetTemperatureFromXY(LedColorGamutInfo.TargetColorGamnut.WhitePoint.X, LedColorGamutInfo.TargetColorGamnut.WhitePoint.Y);
-                                        if (dicCoverge != null && dicCoverge.Item1 >= 0)
+                                        var temperature = ColorManagerCoefConvert.GetTemperatureFromXY(LedColorGamutInfo.TargetColorGamnut.WhitePoint.X, LedColorGamutInfo.TargetColorGamnut.WhitePoint.Y);
+                                        if (temperature != null && temperature.Item1 >= 0)
                                         {
-                                            ColorTemptureValue = (int)dicCoverge.Item2;
+                                            ColorTemptureValue = (int)temperature.Item2;
 
                                         }
                                     }
@@ -1881,16 +1881,16 @@ namespace ImageQualityEngine.MVVM
                     // even when nothing was sent to the hardware.
                     if (LedColorGamutInfo != null && value.Key > 0)
                     {
-                        var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
+                        var coverage = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                         {
                             LEDColorGamnut = lEDColorGamutInfo.LEDColorGamnut,
                             TargetColorGamnut = (ColorGamut)value.Value
                         });
-                        if (dicCoverge != null)
+                        if (coverage != null)
                         {
 
-                            ColorUtilizationRate = (dicCoverge.Item1 * 100).ToString("N2") + " %";
-                            ColorCoverage = (dicCoverge.Item2 * 100).ToString("N2") + " %";
+                            ColorUtilizationRate = (coverage.Item1 * 100).ToString("N2") + " %";
+                            ColorCoverage = (coverage.Item2 * 100).ToString("N2") + " %";
                             var targetColor = ((ColorGamut)value.Value).WhitePoint;
                             if (targetColor != null)
                             {
@@ -2017,14 +2017,14 @@ namespace ImageQualityEngine.MVVM
                                 if (item.Value != null && item.Value.GetType() != typeof(ColorGamut))
                                     item.Value = JsonHelper.FromJson<ColorGamut>(item.Value.ToString());
                                 Console.WriteLine($"item.key {item.Key} item.Value {item.Value} lEDColorGamutInfo.LEDColorGamnut {lEDColorGamutInfo.LEDColorGamnut}");
-                                var dicCoverge = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
+                                var coverage = ColorManagerCoefConvert.GetICCgamutCoverge(new LEDColorGamutInfo()
                                 {
                                     LEDColorGamnut = lEDColorGamutInfo.LEDColorGamnut,
                                     TargetColorGamnut = (ColorGamut)item.Value
                                 });
-                                if (dicCoverge != null)
+                                if (coverage != null)
                                 {
-                                    item.DispalyName = ((ColorGamut)item.Value).Name + "(" + (dicCoverge.Item2 * 100).ToString("N2") + "%)";
+                                    item.DispalyName = ((ColorGamut)item.Value).Name + "(" + (coverage.Item2 * 100).ToString("N2") + "%)";
 
                                 }
                             }
@@ -2033,7 +2033,7 @@ namespace ImageQualityEngine.MVVM
                         {
                             // The flag makes the selection below update only the display, without
                             // sending to the hardware.
-                            _isReturnReault = true;
+                            _isReturnResult = true;
                             SelectColourGamut = ColourGamut_ItemSource[0];
                         }
                     }
@@ -2632,16 +2632,16 @@ namespace ImageQualityEngine.MVVM
                 return;
             }
             //备份读取控制器当前的伽玛表格数据
-            var ScanBoardCapablidata = ImageQualityCommon.Instance.ImageQualityCommand.ReadScanBoardCapabilityParamData(NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0]);
+            var scanBoardCapabilityData = ImageQualityCommon.Instance.ImageQualityCommand.ReadScanBoardCapabilityParamData(NormalSingleton<SelectedEquipmentManager>.Instance.SelectedEquipmentList[0]);
             // A block shorter than 474 bytes lacks bytes 93, 94 and 473, read below, and counts as a
             // failed read.
-            if(ScanBoardCapablidata==null|| !ScanBoardCapablidata.Item1 || (ScanBoardCapablidata.Item2?.Length ?? 0) < 474)
+            if(scanBoardCapabilityData==null|| !scanBoardCapabilityData.Item1 || (scanBoardCapabilityData.Item2?.Length ?? 0) < 474)
             {
                 return;
             }
             // The backup is replaced on every call, so it always reflects the latest successful
             // read.
-            _backUpData = ScanBoardCapablidata.Item2;
+            _backUpData = scanBoardCapabilityData.Item2;
             if (isXbitEnable)
             {
                 //设置伽马数据
@@ -2795,10 +2795,10 @@ namespace ImageQualityEngine.MVVM
                     newLedGamutInfo.TargetColorGamnut.WhitePoint.Y = result.Item3;
 
                 }
-                var temp = ColorManagerCoefConvert.GetICCMatrixCoef(newLedGamutInfo);
-                if (temp != null && temp.Item1 != null)
+                var matrixCoef = ColorManagerCoefConvert.GetICCMatrixCoef(newLedGamutInfo);
+                if (matrixCoef != null && matrixCoef.Item1 != null)
                 {
-                    ImageQualityCommon.Instance.ImageQualityCommand.UpLoadColorAdjustCoefficient(true, temp.Item1);
+                    ImageQualityCommon.Instance.ImageQualityCommand.UpLoadColorAdjustCoefficient(true, matrixCoef.Item1);
                 }
 
 
