@@ -178,14 +178,14 @@ namespace ImageQualityEngine.MVVM
             {
                 return;
             }
-            var temp = ColorManagerCoefConvert.GetICCMatrixCoef(new LEDColorGamutInfo()
+            var matrixCoef = ColorManagerCoefConvert.GetICCMatrixCoef(new LEDColorGamutInfo()
             {
                 LEDColorGamnut = (ColorGamut)originalColorGamut.Value,
                 TargetColorGamnut = GetGridColorGamut()
             });
-            if (temp != null && temp.Item1 != null)
+            if (matrixCoef != null && matrixCoef.Item1 != null)
             {
-                ImageQualityCommon.Instance.ImageQualityCommand.UpLoadColorAdjustCoefficient(true, temp.Item1);
+                ImageQualityCommon.Instance.ImageQualityCommand.UpLoadColorAdjustCoefficient(true, matrixCoef.Item1);
             }
         }
 
